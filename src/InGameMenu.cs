@@ -15,9 +15,10 @@ public class InGameMenu : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             // Each object flips its own state, so they stay opposite only if they start opposite.
-            // Time.timeScale is not changed here.
+            // Time stops while the menu shows, as with the pause button.
             pauseButton.SetActive(!pauseButton.activeSelf);
             pauseMenu.SetActive(!pauseMenu.activeSelf);
+            Time.timeScale = pauseMenu.activeSelf ? 0 : 1;
         }
     }
 

@@ -331,7 +331,7 @@ namespace UnityEngine
 
 		internal override string Shown
 		{
-			get { return "alpha " + color.a.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture); }
+			get { return "alpha " + Host.Figure(color.a); }
 		}
 	}
 
@@ -341,7 +341,7 @@ namespace UnityEngine
 
 		internal override string Shown
 		{
-			get { return "alpha " + alpha.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture); }
+			get { return "alpha " + Host.Figure(alpha); }
 		}
 	}
 

@@ -216,8 +216,14 @@ namespace UnityEngine
 			{
 				Vector3 p = go.transform.position;
 				string shown = string.Concat(go.components.Select(c => c.Shown).Where(s => s != null).Select(s => ", " + s));
-				Print(string.Format(CultureInfo.InvariantCulture, "  {0} [{1}] at {2:0.##}, {3:0.##}{4}", go.name, go.tag, p.x, p.y, shown));
+				Print("  " + go.name + " [" + go.tag + "] at " + Figure(p.x) + ", " + Figure(p.y) + shown);
 			}
+		}
+
+		/// <summary>A figure as show prints it: two decimals at most, and no minus on a zero.</summary>
+		internal static string Figure(float value)
+		{
+			return (Math.Round(value, 2) + 0.0).ToString(CultureInfo.InvariantCulture);
 		}
 
 		internal static List<GameObject> Active()

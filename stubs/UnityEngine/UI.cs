@@ -2,7 +2,6 @@
 // loading.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -13,7 +12,7 @@ namespace UnityEngine.UI
 
 		internal override string Shown
 		{
-			get { return "alpha " + color.a.ToString("0.##", CultureInfo.InvariantCulture); }
+			get { return "alpha " + Host.Figure(color.a); }
 		}
 	}
 
@@ -25,7 +24,7 @@ namespace UnityEngine.UI
 
 		internal override string Shown
 		{
-			get { return base.Shown + (fillAmount < 1f ? ", fill " + fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : "") + (sprite ? ", " + sprite.name : ""); }
+			get { return base.Shown + (fillAmount < 1f ? ", fill " + Host.Figure(fillAmount) : "") + (sprite ? ", " + sprite.name : ""); }
 		}
 	}
 
@@ -81,7 +80,7 @@ namespace UnityEngine.UI
 
 		internal override string Shown
 		{
-			get { return "scrolled to " + normalizedPosition.y.ToString("0.##", CultureInfo.InvariantCulture); }
+			get { return "scrolled to " + Host.Figure(normalizedPosition.y); }
 		}
 
 		private void Update()

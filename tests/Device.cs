@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one device for the whole process, so the tests take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the player's scenes as a new launch does, and plays them as a user would.</summary>
+internal static class Device
+{
+	/// <summary>A new launch: the scripts' statics as at first run, and no saved settings unless kept.</summary>
+	public static void Start(string scene, bool keepSettings = false)
+	{
+		if (!keepSettings)
+		{
+			File.Delete("PlayerPrefs.json");
+		}
+		typeof(SplashToMenuTransition).GetField("loaded", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		typeof(Movement).GetField("fireflySoundPlayed", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		Tutorial.Enable();
+		UnityEngine.Random.InitState(7);
+		Scenes.Register();
+		Host.Printed.Clear();
+		Host.Start(scene);
+	}
+
+	public static T Get<T>(string name)
+	{
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	public static float Alpha(string name)
+	{
+		return GameObject.Find(name).GetComponent<UnityEngine.UI.MaskableGraphic>().color.a;
+	}
+
+	/// <summary>Runs frames until the condition holds; fails after the given seconds.</summary>
+	public static void WaitFor(Func<bool> condition, float seconds)
+	{
+		for (int i = 0; !condition(); i++)
+		{
+			Assert.True(i < seconds * 60, "waited " + seconds + " s in vain");
+			Host.Frame();
+		}
+	}
+
+	public static GameObject[] Tagged(string tag)
+	{
+		return GameObject.FindGameObjectsWithTag(tag);
+	}
+
+	public static void ClickOn(GameObject target)
+	{
+		Vector3 p = target.transform.position;
+		Host.Click(p.x, p.y);
+	}
+
+	/// <summary>In the Game: waits for the sample, lets it blink one loop, and clicks it away; the wave starts.</summary>
+	public static void SendSampleAway()
+	{
+		WaitFor(() => Tagged("fly").Length == 1 && Tagged("fly")[0].GetComponent<Movement>().ReachedDestination(), 10f);
+		Host.Wait(3f);
+		Host.Click(0f, -4f);
+		WaitFor(() => Tagged("fly").Length == 0, 5f);
+	}
+
+	/// <summary>Starts the next wave and waits until its insects have reached their spots.</summary>
+	public static void StartWave()
+	{
+		SendSampleAway();
+		WaitFor(() => Tagged("firefly").All(f => f.GetComponent<Movement>().ReachedDestination()), 10f);
+	}
+
+	/// <summary>Catches every firefly of the wave and waits for the next sample.</summary>
+	public static void CatchAll()
+	{
+		WaitFor(() => Tagged("firefly").All(f => f.GetComponent<Movement>().ReachedDestination()), 10f);
+		foreach (GameObject firefly in Tagged("firefly"))
+		{
+			ClickOn(firefly);
+		}
+		WaitFor(() => Tagged("fly").Length == 1, 20f);
+	}
+
+	public static void NoErrors()
+	{
+		Assert.DoesNotContain(Host.Printed, line => line.StartsWith("error"));
+	}
+}
