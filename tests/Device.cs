@@ -85,6 +85,21 @@ internal static class Device
 		WaitFor(() => Tagged("fly").Length == 1, 20f);
 	}
 
+	/// <summary>Plays waves until one has an insect that is not a firefly, and returns it.</summary>
+	public static GameObject WaveWithDecoy()
+	{
+		while (true)
+		{
+			StartWave();
+			GameObject decoy = Tagged("Untagged").FirstOrDefault(go => go.GetComponent<Movement>());
+			if (decoy != null)
+			{
+				return decoy;
+			}
+			CatchAll();
+		}
+	}
+
 	public static void NoErrors()
 	{
 		Assert.DoesNotContain(Host.Printed, line => line.StartsWith("error"));

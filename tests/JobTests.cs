@@ -179,16 +179,7 @@ public class JobTests
 		Assert.Equal(1f, flaskLight.localScale.x);
 		Device.WaitFor(() => Device.Tagged("fly").Length == 1, 5f);
 
-		GameObject decoy = null;
-		while (decoy == null)
-		{
-			Device.StartWave();
-			decoy = Device.Tagged("Untagged").FirstOrDefault(go => go.GetComponent<Movement>());
-			if (decoy == null)
-			{
-				Device.CatchAll();
-			}
-		}
+		GameObject decoy = Device.WaveWithDecoy();
 		Vector3 before = flaskLight.localScale;
 		Device.ClickOn(decoy);
 		Assert.True(GameObject.Find("Wrong"));

@@ -69,18 +69,7 @@ public class RuleTests
 	public void A_decoy_tap_counts_only_while_a_firefly_still_glows()
 	{
 		Device.Start("Game");
-		Device.StartWave();
-		Device.CatchAll();
-		GameObject decoy = null;
-		while (decoy == null)
-		{
-			Device.StartWave();
-			decoy = Device.Tagged("Untagged").FirstOrDefault(go => go.GetComponent<Movement>());
-			if (decoy == null)
-			{
-				Device.CatchAll();
-			}
-		}
+		GameObject decoy = Device.WaveWithDecoy();
 		foreach (GameObject firefly in Device.Tagged("firefly"))
 		{
 			Device.ClickOn(firefly);
