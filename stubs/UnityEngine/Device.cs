@@ -65,18 +65,12 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		/// <summary>A portrait phone by default.</summary>
-		public static int width { get; private set; } = 1080;
+		/// <summary>A portrait phone.</summary>
+		public static int width { get; } = 1080;
 
-		public static int height { get; private set; } = 1920;
+		public static int height { get; } = 1920;
 
 		public static int sleepTimeout;
-
-		public static void SetResolution(int width, int height, bool fullscreen)
-		{
-			Screen.width = width;
-			Screen.height = height;
-		}
 	}
 
 	public static class SleepTimeout
@@ -166,11 +160,6 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message)
-		{
-			Host.Print("log " + message);
-		}
-
 		public static void LogError(object message)
 		{
 			Host.Print("error " + message);
@@ -377,7 +366,7 @@ namespace UnityEngine
 	{
 		private static readonly List<string> layers = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
 
-		public static int NameToLayer(string layerName)
+		private static int NameToLayer(string layerName)
 		{
 			if (!layers.Contains(layerName))
 			{

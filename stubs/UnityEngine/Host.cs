@@ -132,7 +132,6 @@ namespace UnityEngine
 				if (load.progress >= 0.9f && load.allowSceneActivation)
 				{
 					load.progress = 1f;
-					load.isDone = true;
 					loads.Remove(load);
 					pendingScene = load.scene;
 				}
@@ -444,8 +443,6 @@ namespace UnityEngine
 		internal string scene;
 
 		public float progress { get; internal set; }
-
-		public bool isDone { get; internal set; }
 
 		public bool allowSceneActivation = true;
 	}
