@@ -71,13 +71,24 @@ internal static class Device
 	public static void StartWave()
 	{
 		SendSampleAway();
+		WaitForLanding();
+	}
+
+	public static void WaitForLanding()
+	{
 		WaitFor(() => Tagged("firefly").All(f => f.GetComponent<Movement>().ReachedDestination()), 10f);
+	}
+
+	/// <summary>The wave's insects that are not fireflies: decoys and steady lights.</summary>
+	public static GameObject[] Others()
+	{
+		return Tagged("Untagged").Where(go => go.GetComponent<Movement>()).ToArray();
 	}
 
 	/// <summary>Catches every firefly of the wave and waits for the next sample.</summary>
 	public static void CatchAll()
 	{
-		WaitFor(() => Tagged("firefly").All(f => f.GetComponent<Movement>().ReachedDestination()), 10f);
+		WaitForLanding();
 		foreach (GameObject firefly in Tagged("firefly"))
 		{
 			ClickOn(firefly);
@@ -91,7 +102,7 @@ internal static class Device
 		while (true)
 		{
 			StartWave();
-			GameObject decoy = Tagged("Untagged").FirstOrDefault(go => go.GetComponent<Movement>());
+			GameObject decoy = Others().FirstOrDefault();
 			if (decoy != null)
 			{
 				return decoy;

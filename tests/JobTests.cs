@@ -159,7 +159,7 @@ public class JobTests
 		Assert.Equal("Wave 3", Device.Get<Text>("Wave Label").text);
 		Assert.Equal(1f, Device.Alpha("Wave Label"));
 		Device.StartWave();
-		Assert.Contains(Device.Tagged("Untagged"), go => go.GetComponent<Movement>());
+		Assert.NotEmpty(Device.Others());
 		Device.NoErrors();
 	}
 

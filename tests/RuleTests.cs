@@ -43,11 +43,12 @@ public class RuleTests
 		for (int wave = 1; wave <= 6; wave++)
 		{
 			Device.StartWave();
-			int[] sample = Device.Get<Pattern>("Wave Manager").Get(Device.Get<Pattern>("Wave Manager").GetFireflyPattern());
-			GameObject[] insects = Device.Tagged("firefly").Concat(Device.Tagged("Untagged").Where(go => go.GetComponent<Movement>())).ToArray();
+			Pattern patterns = Device.Get<Pattern>("Wave Manager");
+			int[] sample = patterns.Get(patterns.GetFireflyPattern());
+			GameObject[] insects = Device.Tagged("firefly").Concat(Device.Others()).ToArray();
 			Assert.InRange(insects.Length, 1, spots);
 			Assert.All(Device.Tagged("firefly"), f => Assert.Equal(sample, PatternOf(f)));
-			foreach (GameObject other in Device.Tagged("Untagged").Where(go => go.GetComponent<Movement>()))
+			foreach (GameObject other in Device.Others())
 			{
 				if (PatternOf(other) == null)
 				{

@@ -95,7 +95,7 @@ namespace UnityEngine
 			Action press = pendingPress;
 			pendingPress = null;
 			press?.Invoke();
-			List<Behaviour> live = Active().SelectMany(go => go.components).OfType<Behaviour>().ToList();
+			List<Behaviour> live = Behaviours();
 			foreach (Behaviour b in live.Where(b => !b.started))
 			{
 				if (Alive(b))
@@ -198,7 +198,7 @@ namespace UnityEngine
 		/// <summary>The app goes to the background (true) or comes back (false).</summary>
 		public static void Pause(bool paused)
 		{
-			foreach (Behaviour b in Active().SelectMany(go => go.components).OfType<Behaviour>().ToList())
+			foreach (Behaviour b in Behaviours())
 			{
 				if (Alive(b))
 				{
@@ -228,6 +228,11 @@ namespace UnityEngine
 		internal static List<GameObject> Active()
 		{
 			return objects.Where(go => !go.destroyed && go.activeInHierarchy).ToList();
+		}
+
+		private static List<Behaviour> Behaviours()
+		{
+			return Active().SelectMany(go => go.components).OfType<Behaviour>().ToList();
 		}
 
 		internal static void Add(GameObject go)
