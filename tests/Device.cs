@@ -58,11 +58,18 @@ internal static class Device
 		Host.Click(p.x, p.y);
 	}
 
-	/// <summary>In the Game: waits for the sample, lets it blink one loop, and clicks it away; the wave starts.</summary>
-	public static void SendSampleAway()
+	/// <summary>In the Game: waits for the sample and lets it blink one loop, after which a click sends it away.</summary>
+	public static GameObject WaitForSampleLoop()
 	{
 		WaitFor(() => Tagged("fly").Length == 1 && Tagged("fly")[0].GetComponent<Movement>().ReachedDestination(), 10f);
 		Host.Wait(3f);
+		return Tagged("fly")[0];
+	}
+
+	/// <summary>Clicks the sample away after its loop; the wave starts.</summary>
+	public static void SendSampleAway()
+	{
+		WaitForSampleLoop();
 		Host.Click(0f, -4f);
 		WaitFor(() => Tagged("fly").Length == 0, 5f);
 	}
@@ -76,7 +83,7 @@ internal static class Device
 
 	public static void WaitForLanding()
 	{
-		WaitFor(() => Tagged("firefly").All(f => f.GetComponent<Movement>().ReachedDestination()), 10f);
+		WaitFor(() => Tagged("firefly").Concat(Others()).All(f => f.GetComponent<Movement>().ReachedDestination()), 10f);
 	}
 
 	/// <summary>The wave's insects that are not fireflies: decoys and steady lights.</summary>
@@ -99,8 +106,9 @@ internal static class Device
 	/// <summary>Plays waves until one has an insect that is not a firefly, and returns it.</summary>
 	public static GameObject WaveWithDecoy()
 	{
-		while (true)
+		for (int wave = 1; ; wave++)
 		{
+			Assert.True(wave < 12, "no decoy came");
 			StartWave();
 			GameObject decoy = Others().FirstOrDefault();
 			if (decoy != null)

@@ -145,13 +145,13 @@ public class JobTests
 		GameObject sample = Device.Tagged("fly").Single();
 		Assert.True(sample.GetComponent<Movement>().ReachedDestination());
 		Assert.Equal(sample.transform.position.x, GameObject.Find("Focus Light").transform.position.x, 1);
+		Assert.Equal(0f, Device.Alpha("Wave Label"));
 		Host.Click(0f, -4f);
 		Host.Wait(1.5f);
 		Assert.True(sample);
 		Device.StartWave();
 		Assert.False(sample);
 		Assert.Single(Device.Tagged("firefly"));
-		Assert.Equal(0f, Device.Alpha("Wave Label"));
 		Device.CatchAll();
 		Device.StartWave();
 		Device.CatchAll();
@@ -180,13 +180,15 @@ public class JobTests
 		Device.WaitFor(() => Device.Tagged("fly").Length == 1, 5f);
 
 		GameObject decoy = Device.WaveWithDecoy();
-		Vector3 before = flaskLight.localScale;
+		Clock clock = Device.Get<Clock>("Clock");
+		FieldInfo energy = typeof(Clock).GetField("energy", BindingFlags.Instance | BindingFlags.NonPublic);
+		float before = (float)energy.GetValue(clock);
 		Device.ClickOn(decoy);
 		Assert.True(GameObject.Find("Wrong"));
 		Assert.Contains("sound wrong energy", Host.Printed);
 		Device.WaitFor(() => !decoy, 5f);
 		Assert.Contains("sound electricity wrong", Host.Printed);
-		Assert.True(flaskLight.localScale.x < before.x);
+		Assert.Equal(before - clock.GetMaxEnergy() / globalVariables.Instance().firefliesOnWave * 0.5f, (float)energy.GetValue(clock), 3);
 		Device.NoErrors();
 	}
 
@@ -241,11 +243,14 @@ public class JobTests
 	public void In_game_menu_pauses_by_button_escape_and_background_and_resumes_restarts_and_exits()
 	{
 		Device.Start("Game");
+		GameObject sample = Device.WaitForSampleLoop();
 		Host.Press("Pause");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Null(GameObject.Find("Pause"));
 		Host.Press("Resume");
 		Assert.Equal(1f, Time.timeScale);
+		Host.Wait(1.5f);
+		Assert.True(sample);
 		Host.Key(KeyCode.Escape);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(GameObject.Find("Pause Menu"));
@@ -253,6 +258,7 @@ public class JobTests
 		Assert.Equal(1f, Time.timeScale);
 		Host.Pause(true);
 		Assert.Equal(0f, Time.timeScale);
+		Host.Pause(false);
 		Host.Press("Restart");
 		Assert.Equal(2, Host.Printed.Count(l => l == "scene Game"));
 		Assert.Equal(1f, Time.timeScale);

@@ -32,6 +32,9 @@ namespace UnityEngine
 
 		private static int frame;
 
+		/// <summary>The app is in the background: it runs no frames and takes no input.</summary>
+		private static bool paused;
+
 		/// <summary>Every line printed so far: what the device showed or played.</summary>
 		public static readonly List<string> Printed = new List<string>();
 
@@ -71,6 +74,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			invokes.Clear();
 			pendingScene = null;
+			paused = false;
 			Time.time = 0f;
 			Time.timeScale = 1f;
 			AudioListener.volume = 1f;
@@ -86,9 +90,15 @@ namespace UnityEngine
 			Console.WriteLine(line);
 		}
 
-		/// <summary>Runs one frame of 1/60 s times Time.timeScale.</summary>
+		/// <summary>Runs one frame of 1/60 s times Time.timeScale; none while the app is in the background.</summary>
 		public static void Frame()
 		{
+			if (paused)
+			{
+				Input.Clear();
+				pendingPress = null;
+				return;
+			}
 			frame++;
 			Time.deltaTime = Time.fixedStep * Time.timeScale;
 			Time.time += Time.deltaTime;
@@ -168,7 +178,7 @@ namespace UnityEngine
 			Frame();
 		}
 
-		/// <summary>A press on the active UI button or toggle of that name, for one frame.</summary>
+		/// <summary>A press on the active UI button or toggle of that name, for one frame: a tap at its spot, over the UI.</summary>
 		public static bool Press(string name)
 		{
 			GameObject target = Active().FirstOrDefault(go => go.name == name && (go.GetComponent<UI.Button>() || go.GetComponent<UI.Toggle>()));
@@ -177,7 +187,8 @@ namespace UnityEngine
 				Print("no button " + name);
 				return false;
 			}
-			Input.overUI = true;
+			Input.overUI = Input.click = true;
+			Input.mousePosition = target.transform.position;
 			pendingPress = () =>
 			{
 				UI.Toggle toggle = target.GetComponent<UI.Toggle>();
@@ -198,6 +209,7 @@ namespace UnityEngine
 		/// <summary>The app goes to the background (true) or comes back (false).</summary>
 		public static void Pause(bool paused)
 		{
+			Host.paused = paused;
 			foreach (Behaviour b in Behaviours())
 			{
 				if (Alive(b))
