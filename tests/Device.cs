@@ -103,20 +103,30 @@ internal static class Device
 		WaitFor(() => Tagged("fly").Length == 1, 20f);
 	}
 
-	/// <summary>Plays waves until one has an insect that is not a firefly, and returns it.</summary>
-	public static GameObject WaveWithDecoy()
+	/// <summary>Plays waves until find, called once the sample has gone, returns what came; fails after 11 waves.</summary>
+	public static GameObject PlayWavesUntil(Func<GameObject> find, string what)
 	{
 		for (int wave = 1; ; wave++)
 		{
-			Assert.True(wave < 12, "no decoy came");
-			StartWave();
-			GameObject decoy = Others().FirstOrDefault();
-			if (decoy != null)
+			Assert.True(wave < 12, "no " + what + " came");
+			SendSampleAway();
+			GameObject found = find();
+			if (found != null)
 			{
-				return decoy;
+				return found;
 			}
 			CatchAll();
 		}
+	}
+
+	/// <summary>Plays waves until one has an insect that is not a firefly, and returns it once all have landed.</summary>
+	public static GameObject WaveWithDecoy()
+	{
+		return PlayWavesUntil(() =>
+		{
+			WaitForLanding();
+			return Others().FirstOrDefault();
+		}, "decoy");
 	}
 
 	public static void NoErrors()

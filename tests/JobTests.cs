@@ -218,17 +218,7 @@ public class JobTests
 	public void Dragonfly_flies_to_a_point_hovers_leaves_and_is_destroyed()
 	{
 		Device.Start("Game");
-		GameObject dragonfly = null;
-		for (int wave = 1; dragonfly == null; wave++)
-		{
-			Assert.True(wave < 12, "no dragonfly came");
-			Device.SendSampleAway();
-			dragonfly = GameObject.Find("Dragonfly(Clone)");
-			if (dragonfly == null)
-			{
-				Device.CatchAll();
-			}
-		}
+		GameObject dragonfly = Device.PlayWavesUntil(() => GameObject.Find("Dragonfly(Clone)"), "dragonfly");
 		FieldInfo reached = typeof(Dragonfly).GetField("reachedDestination", BindingFlags.Instance | BindingFlags.NonPublic);
 		Device.WaitFor(() => (bool)reached.GetValue(dragonfly.GetComponent<Dragonfly>()), 5f);
 		Assert.Contains(globalVariables.Instance().dragonflyFinalPoints, p => Vector3.Distance(p.position, dragonfly.transform.position) < 0.1f);
