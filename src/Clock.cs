@@ -227,11 +227,10 @@ public class Clock : MonoBehaviour
 			gameOverText.text = globalVariables.Instance().currentWaveNumber.ToString();
 			clockMechanism.clip = tictacStopSound;
 			clockMechanism.loop = false;
-			// Both divisions are on integers, so elapsed and clipLength are whole seconds.
-			float elapsed = clockMechanism.timeSamples / clockMechanism.clip.frequency;
-			float clipLength = clockMechanism.clip.samples / clockMechanism.clip.frequency;
+			float elapsed = (float)clockMechanism.timeSamples / clockMechanism.clip.frequency;
+			float clipLength = (float)clockMechanism.clip.samples / clockMechanism.clip.frequency;
 			float remaining = clipLength - elapsed;
-			clockMechanism.PlayScheduled(remaining);
+			clockMechanism.PlayScheduled(AudioSettings.dspTime + remaining);
 		}
 	}
 

@@ -179,6 +179,15 @@ namespace UnityEngine
 	{
 	}
 
+	public static class AudioSettings
+	{
+		/// <summary>The audio clock in seconds: it runs with the frames, whatever Time.timeScale.</summary>
+		public static double dspTime
+		{
+			get { return Host.frame * (double)Time.fixedStep; }
+		}
+	}
+
 	public static class AudioListener
 	{
 		/// <summary>At 0 nothing is heard, so nothing is printed.</summary>
@@ -234,7 +243,7 @@ namespace UnityEngine
 			Heard(clip);
 		}
 
-		/// <summary>The clip starts at once; the delay the caller works out is not kept.</summary>
+		/// <summary>The clip starts at once; the audio-clock time it is scheduled for is not kept.</summary>
 		public void PlayScheduled(double time)
 		{
 			Play();

@@ -30,7 +30,7 @@ namespace UnityEngine
 
 		private static Action pendingPress;
 
-		private static int frame;
+		internal static int frame;
 
 		/// <summary>The app is in the background: it runs no frames and takes no input.</summary>
 		private static bool paused;
