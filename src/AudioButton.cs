@@ -16,7 +16,7 @@ public class AudioButton : MonoBehaviour
 	private void Start()
 	{
 		// AudioManager only writes volume as 0 or 1, so above 0.9 counts as on.
-		audioToggleButton.isOn = ((AudioListener.volume > 0.9f) ? true : false);
+		audioToggleButton.isOn = AudioListener.volume > 0.9f;
 	}
 
 	public void ToggleAudio(bool enable)

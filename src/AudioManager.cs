@@ -35,12 +35,12 @@ public class AudioManager : MonoBehaviour
 
 	public void ToggleAudio(bool enable)
 	{
-		PlayerPrefs.SetFloat("audio", AudioListener.volume = ((!enable) ? 0f : 1f));
+		PlayerPrefs.SetFloat("audio", AudioListener.volume = enable ? 1f : 0f);
 		PlayerPrefs.Save();
 	}
 
 	public bool IsAudioOn()
 	{
-		return (AudioListener.volume > 0.9f) ? true : false;
+		return AudioListener.volume > 0.9f;
 	}
 }

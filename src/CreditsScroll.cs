@@ -17,9 +17,9 @@ public class CreditsScroll : MonoBehaviour
 
 	private void Update()
 	{
-		scrollRect.velocity += Vector2.up * Time.deltaTime * 250f;
+		scrollRect.velocity += Vector2.up * Time.deltaTime * scrollSpeed;
 		// At the bottom (y 0), jump back to the top so the credits loop.
-		if ((double)scrollRect.normalizedPosition.y <= 0.0)
+		if (scrollRect.normalizedPosition.y <= 0f)
 		{
 			scrollRect.normalizedPosition = Vector2.one;
 		}

@@ -44,7 +44,7 @@ public class Dragonfly : MonoBehaviour
 	{
 		if (!reachedDestination)
 		{
-			if ((double)Vector3.Distance(base.transform.position, destination) < 0.1)
+			if (Vector3.Distance(base.transform.position, destination) < 0.1f)
 			{
 				reachedDestination = true;
 				// Picks one of the five Movements values; the upper bound 5 is exclusive.

@@ -68,7 +68,7 @@ public class Lightning : MonoBehaviour
 					lightColor.color = color;
 					// The first step uses firstTicColor so the player can tell where the pattern
 					// starts.
-					color = ((counter != 0) ? greatLightColor : firstTicColor);
+					color = counter != 0 ? greatLightColor : firstTicColor;
 					color.a = 0.3f;
 					megaLightColor.color = color;
 				}
@@ -76,7 +76,7 @@ public class Lightning : MonoBehaviour
 				{
 					color.a = 0.9f;
 					lightColor.color = color;
-					color = ((counter != 0) ? greatLightColor : firstTicColor);
+					color = counter != 0 ? greatLightColor : firstTicColor;
 					color.a = 0.5f;
 					megaLightColor.color = color;
 				}

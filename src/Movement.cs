@@ -81,7 +81,7 @@ public class Movement : MonoBehaviour
 		if (!reachedDestination)
 		{
 			// finalPos[4] is the intro firefly's resting point, so finalPos needs five entries.
-			if ((double)Vector3.Distance(base.transform.position, globalVariables.Instance().finalPos[4].position) < 0.1)
+			if (Vector3.Distance(base.transform.position, globalVariables.Instance().finalPos[4].position) < 0.1f)
 			{
 				reachedDestination = true;
 				return;
@@ -136,7 +136,7 @@ public class Movement : MonoBehaviour
 			{
 				if (!reachedDestination)
 				{
-					if ((double)Vector3.Distance(base.transform.position, finalPos.position) < 0.1)
+					if (Vector3.Distance(base.transform.position, finalPos.position) < 0.1f)
 					{
 						reachedDestination = true;
 						base.transform.position -= Vector3.forward * 4f;
@@ -199,12 +199,12 @@ public class Movement : MonoBehaviour
 				globalVariables.Instance().numberOfFireflies--;
 				// Half of maxEnergy is shared across the wave, so maxEnergy 100 with 10 fireflies
 				// gives 5 each. A firefliesOnWave of zero would give infinity.
-				energy = globalVariables.Instance().clock.GetMaxEnergy() / (float)globalVariables.Instance().firefliesOnWave * 0.5f;
+				energy = globalVariables.Instance().clock.GetMaxEnergy() / globalVariables.Instance().firefliesOnWave * 0.5f;
 				globalVariables.Instance().interaction.SoftShake();
 			}
 			if (base.tag == "negativeEnergy")
 			{
-				energy = -1f * (globalVariables.Instance().clock.GetMaxEnergy() / (float)globalVariables.Instance().firefliesOnWave * 0.5f);
+				energy = -1f * (globalVariables.Instance().clock.GetMaxEnergy() / globalVariables.Instance().firefliesOnWave * 0.5f);
 				globalVariables.Instance().interaction.HardShake();
 			}
 			globalVariables.Instance().clock.IncreaseEnergy(energy);
