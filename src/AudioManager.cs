@@ -24,11 +24,11 @@ public class AudioManager : MonoBehaviour
 		// stays.
 		if (instance != null && instance != this)
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 			return;
 		}
 		instance = this;
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		DontDestroyOnLoad(gameObject);
 		// Restores the saved volume; the default of 1 means audio starts on.
 		AudioListener.volume = PlayerPrefs.GetFloat("audio", 1f);
 	}

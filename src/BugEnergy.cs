@@ -32,27 +32,27 @@ public class BugEnergy : MonoBehaviour
 		{
 			movement.WalkTorwardsFlask();
 			// Only this component is removed; Movement keeps moving the creature to the flask.
-			UnityEngine.Object.Destroy(this);
+			Destroy(this);
 		}
 	}
 
 	public void TurnOff()
 	{
-		UnityEngine.Object.Destroy(GetComponent<Lightning>());
-		UnityEngine.Object.Destroy(bigLight);
-		UnityEngine.Object.Destroy(fireflyLight);
+		Destroy(GetComponent<Lightning>());
+		Destroy(bigLight);
+		Destroy(fireflyLight);
 		anim.SetTrigger("go");
 		go = true;
 		// The new tag decides whether Movement adds or subtracts energy at the flask.
-		if (base.tag == "firefly")
+		if (tag == "firefly")
 		{
 			spriteR.color = rightFirefly;
-			base.tag = "positiveEnergy";
+			tag = "positiveEnergy";
 		}
 		else
 		{
 			spriteR.color = wrongFirefly;
-			base.tag = "negativeEnergy";
+			tag = "negativeEnergy";
 		}
 	}
 }

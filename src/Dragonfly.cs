@@ -44,7 +44,7 @@ public class Dragonfly : MonoBehaviour
 	{
 		if (!reachedDestination)
 		{
-			if (Vector3.Distance(base.transform.position, destination) < 0.1f)
+			if (Vector3.Distance(transform.position, destination) < 0.1f)
 			{
 				reachedDestination = true;
 				// Picks one of the five Movements values; the upper bound 5 is exclusive.
@@ -52,18 +52,18 @@ public class Dragonfly : MonoBehaviour
 			}
 			else
 			{
-				base.transform.position = Vector3.MoveTowards(base.transform.position, destination, Time.deltaTime * speed);
+				transform.position = Vector3.MoveTowards(transform.position, destination, Time.deltaTime * speed);
 			}
 		}
 		else if (timeOnScreen < 0f)
 		{
 			if (timeToSelfDestruct < 0f)
 			{
-				Object.Destroy(base.gameObject);
+				Destroy(gameObject);
 			}
 			else
 			{
-				base.transform.position += Vector3.right * speed * Time.deltaTime;
+				transform.position += Vector3.right * speed * Time.deltaTime;
 				timeToSelfDestruct -= Time.deltaTime;
 			}
 		}
@@ -101,7 +101,7 @@ public class Dragonfly : MonoBehaviour
 	{
 		// Offsets are per-frame steps scaled by deltaTime, so the position oscillates. They use
 		// Time.time, so the phase depends on global time, not on when it spawned.
-		base.transform.position += sinVector * Mathf.Sin(Time.time * _sinSpeed) * Time.deltaTime * _sinLenght;
-		base.transform.position += cosVector * Mathf.Cos(Time.time * _cosSpeed) * Time.deltaTime * _cosLenght;
+		transform.position += sinVector * Mathf.Sin(Time.time * _sinSpeed) * Time.deltaTime * _sinLenght;
+		transform.position += cosVector * Mathf.Cos(Time.time * _cosSpeed) * Time.deltaTime * _cosLenght;
 	}
 }

@@ -39,7 +39,7 @@ public class Lightning : MonoBehaviour
 	{
 		// Blinks only after reaching its spot, except for the intro "fly", which blinks while
 		// still arriving.
-		if (movement.ReachedDestination() || base.tag == "fly")
+		if (movement.ReachedDestination() || tag == "fly")
 		{
 			if (constantLight)
 			{

@@ -66,7 +66,7 @@ public class Movement : MonoBehaviour
 	private void Update()
 	{
 		// The "fly" tag marks the intro firefly that starts each wave when clicked.
-		if (base.tag == "fly")
+		if (tag == "fly")
 		{
 			FirstFireflyMovement();
 		}
@@ -81,7 +81,7 @@ public class Movement : MonoBehaviour
 		if (!reachedDestination)
 		{
 			// finalPos[4] is the intro firefly's resting point, so finalPos needs five entries.
-			if (Vector3.Distance(base.transform.position, globalVariables.Instance().finalPos[4].position) < 0.1f)
+			if (Vector3.Distance(transform.position, globalVariables.Instance().finalPos[4].position) < 0.1f)
 			{
 				reachedDestination = true;
 				return;
@@ -93,7 +93,7 @@ public class Movement : MonoBehaviour
 				myAudioS.PlayOneShot(firstFireflyClip[clipIndex]);
 				firstFireflySoundPlayed = true;
 			}
-			base.transform.position = Vector3.MoveTowards(base.transform.position, globalVariables.Instance().finalPos[4].position, Time.deltaTime * firstFireflyInSpeed);
+			transform.position = Vector3.MoveTowards(transform.position, globalVariables.Instance().finalPos[4].position, Time.deltaTime * firstFireflyInSpeed);
 		}
 		else
 		{
@@ -118,11 +118,11 @@ public class Movement : MonoBehaviour
 				// reset for the coming wave.
 				waveM.StartWave();
 				fireflySoundPlayed = false;
-				Object.Destroy(base.gameObject);
+				Destroy(gameObject);
 			}
 			else
 			{
-				base.transform.position += Vector3.right * Time.deltaTime * firstFireflyOutSpeed;
+				transform.position += Vector3.right * Time.deltaTime * firstFireflyOutSpeed;
 				timeToSelfdestruct -= Time.deltaTime;
 			}
 		}
@@ -136,10 +136,10 @@ public class Movement : MonoBehaviour
 			{
 				if (!reachedDestination)
 				{
-					if (Vector3.Distance(base.transform.position, finalPos.position) < 0.1f)
+					if (Vector3.Distance(transform.position, finalPos.position) < 0.1f)
 					{
 						reachedDestination = true;
-						base.transform.position -= Vector3.forward * 4f;
+						transform.position -= Vector3.forward * 4f;
 						return;
 					}
 					if (!fireflySoundPlayed)
@@ -147,7 +147,7 @@ public class Movement : MonoBehaviour
 						myAudioS.PlayOneShot(fireflyEnters);
 						fireflySoundPlayed = true;
 					}
-					base.transform.position = Vector3.MoveTowards(base.transform.position, finalPos.position, Time.deltaTime * moveToTargetSpeed);
+					transform.position = Vector3.MoveTowards(transform.position, finalPos.position, Time.deltaTime * moveToTargetSpeed);
 				}
 				else if (timeToStartMoving < 0f)
 				{
@@ -183,17 +183,17 @@ public class Movement : MonoBehaviour
 				myAudioS.PlayOneShot(fireflyLeaves);
 				fireflySoundPlayed = false;
 			}
-			base.transform.position += Vector3.up * 5f * Time.deltaTime;
+			transform.position += Vector3.up * 5f * Time.deltaTime;
 			// Destroy is requested every frame; the first request removes the firefly about 3 s
 			// after the wave ended.
-			Object.Destroy(base.gameObject, 3f);
+			Destroy(gameObject, 3f);
 		}
-		else if (Vector3.Distance(base.transform.position, globalVariables.Instance().flaskPosition.position) < 0.05f)
+		else if (Vector3.Distance(transform.position, globalVariables.Instance().flaskPosition.position) < 0.05f)
 		{
 			float energy = 0f;
 			// These tags are set by BugEnergy.TurnOff. Any other tag adds zero energy but still
 			// plays the positive sound.
-			if (base.tag == "positiveEnergy")
+			if (tag == "positiveEnergy")
 			{
 				// Only correct catches lower the remaining firefly count.
 				globalVariables.Instance().numberOfFireflies--;
@@ -202,19 +202,19 @@ public class Movement : MonoBehaviour
 				energy = globalVariables.Instance().clock.GetMaxEnergy() / globalVariables.Instance().firefliesOnWave * 0.5f;
 				globalVariables.Instance().interaction.SoftShake();
 			}
-			if (base.tag == "negativeEnergy")
+			if (tag == "negativeEnergy")
 			{
 				energy = -1f * (globalVariables.Instance().clock.GetMaxEnergy() / globalVariables.Instance().firefliesOnWave * 0.5f);
 				globalVariables.Instance().interaction.HardShake();
 			}
 			globalVariables.Instance().clock.IncreaseEnergy(energy);
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 		else
 		{
 			// Points the sprite's up axis away from the flask, so its bottom leads as it moves.
-			base.transform.up = -(globalVariables.Instance().flaskPosition.position - base.transform.position);
-			base.transform.position = Vector3.MoveTowards(base.transform.position, globalVariables.Instance().flaskPosition.position, 5f * Time.deltaTime);
+			transform.up = -(globalVariables.Instance().flaskPosition.position - transform.position);
+			transform.position = Vector3.MoveTowards(transform.position, globalVariables.Instance().flaskPosition.position, 5f * Time.deltaTime);
 		}
 	}
 
@@ -222,8 +222,8 @@ public class Movement : MonoBehaviour
 	{
 		// fireflyTime starts counting only once movement begins, so every firefly starts at the
 		// same phase.
-		base.transform.position += sinVector * Mathf.Sin(fireflyTime * _sinSpeed) * Time.deltaTime * _sinLenght;
-		base.transform.position += cosVector * Mathf.Cos(fireflyTime * _cosSpeed) * Time.deltaTime * _cosLenght;
+		transform.position += sinVector * Mathf.Sin(fireflyTime * _sinSpeed) * Time.deltaTime * _sinLenght;
+		transform.position += cosVector * Mathf.Cos(fireflyTime * _cosSpeed) * Time.deltaTime * _cosLenght;
 	}
 
 	public void setManager(WaveManager _wave)

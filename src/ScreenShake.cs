@@ -12,7 +12,7 @@ public class ScreenShake : MonoBehaviour
 		// A shake that starts during another one keeps the resting point of the first.
 		if (!shaking)
 		{
-			restPosition = base.transform.position;
+			restPosition = transform.position;
 		}
 		StopAllCoroutines();
 		StartCoroutine(ShakeFor(x, y, repeatTime, duration));
@@ -24,10 +24,10 @@ public class ScreenShake : MonoBehaviour
 		// Every repeatTime seconds the object jumps to a random offset within x and y of its rest.
 		for (float t = 0f; t < duration; t += repeatTime)
 		{
-			base.transform.position = restPosition + new Vector3(Random.Range(-x, x), Random.Range(-y, y), 0f);
+			transform.position = restPosition + new Vector3(Random.Range(-x, x), Random.Range(-y, y), 0f);
 			yield return new WaitForSeconds(repeatTime);
 		}
-		base.transform.position = restPosition;
+		transform.position = restPosition;
 		shaking = false;
 	}
 }
