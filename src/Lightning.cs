@@ -116,12 +116,12 @@ public class Lightning : MonoBehaviour
 
 	public void TurnOn()
 	{
-		Color white = Color.white;
-		white.a = 0.9f;
-		lightColor.color = white;
-		white = megaLightColor.color;
-		white.a = 0.3f;
-		megaLightColor.color = white;
+		Color color = Color.white;
+		color.a = 0.9f;
+		lightColor.color = color;
+		color = megaLightColor.color;
+		color.a = 0.3f;
+		megaLightColor.color = color;
 	}
 
 	public void NeverendingShadows()
@@ -131,10 +131,10 @@ public class Lightning : MonoBehaviour
 		lightColor.color = white;
 	}
 
-	public void IncreasePatternSpeed(float porcentage)
+	public void IncreasePatternSpeed(float fraction)
 	{
 		// Shortens the shared interval by a fraction for every Lightning, so 0.1 turns 0.5 s into
 		// 0.45 s.
-		globalVariables.Instance().flickeringSpeed -= globalVariables.Instance().flickeringSpeed * porcentage;
+		globalVariables.Instance().flickeringSpeed -= globalVariables.Instance().flickeringSpeed * fraction;
 	}
 }

@@ -386,46 +386,46 @@ public class WaveManager : MonoBehaviour
 
         for (int i = 0; i < importedWaves.waves.Length; i++)
         {
-            string[] temporalString = importedWaves.waves[i].Split('-');
+            string[] range = importedWaves.waves[i].Split('-');
 
-            wavesFrom[i] = int.Parse(temporalString[0]);
-            wavesTo[i] = int.Parse(temporalString[temporalString.Length - 1]);
+            wavesFrom[i] = int.Parse(range[0]);
+            wavesTo[i] = int.Parse(range[range.Length - 1]);
 
-            temporalString = importedWaves.patternMF[i].Split('-');
+            range = importedWaves.patternMF[i].Split('-');
 
             // Pattern and movement ranges are 1-based and inclusive in the file. Subtracting 1
             // from the start, with the exclusive int Random.Range, gives 0-based indices. Example:
             // "1-3" picks 0, 1 or 2.
-            fireflyPatternFrom[i] = int.Parse(temporalString[0]) - 1;
-            fireflyPatternTo[i] = int.Parse(temporalString[temporalString.Length - 1]);
+            fireflyPatternFrom[i] = int.Parse(range[0]) - 1;
+            fireflyPatternTo[i] = int.Parse(range[range.Length - 1]);
 
-            temporalString = importedWaves.patternRF[i].Split('-');
+            range = importedWaves.patternRF[i].Split('-');
 
-            rFireflyPatternFrom[i] = int.Parse(temporalString[0]) - 1;
-            rFireflyPatternTo[i] = int.Parse(temporalString[temporalString.Length - 1]);
+            rFireflyPatternFrom[i] = int.Parse(range[0]) - 1;
+            rFireflyPatternTo[i] = int.Parse(range[range.Length - 1]);
 
-            temporalString = importedWaves.totalAmount[i].Split('-');
+            range = importedWaves.totalAmount[i].Split('-');
 
-            amountToSpawnFrom[i] = int.Parse(temporalString[0]);
-            amountToSpawnTo[i] = int.Parse(temporalString[temporalString.Length - 1]) + 1;
+            amountToSpawnFrom[i] = int.Parse(range[0]);
+            amountToSpawnTo[i] = int.Parse(range[range.Length - 1]) + 1;
 
-            temporalString = importedWaves.MFireflyAmount[i].Split('-');
+            range = importedWaves.MFireflyAmount[i].Split('-');
 
             // Percentages are turned into fractions, so "30-50" becomes 0.3 to 0.5.
-            fireflyAmountFrom[i] = int.Parse(temporalString[0]) / 100f;
-            fireflyAmountTo[i] = int.Parse(temporalString[temporalString.Length - 1]) / 100f;
+            fireflyAmountFrom[i] = int.Parse(range[0]) / 100f;
+            fireflyAmountTo[i] = int.Parse(range[range.Length - 1]) / 100f;
 
-            temporalString = importedWaves.LFireflyAmount[i].Split('-');
+            range = importedWaves.LFireflyAmount[i].Split('-');
 
-            lFireflyAmountFrom[i] = int.Parse(temporalString[0]) / 100f;
-            lFireflyAmountTo[i] = int.Parse(temporalString[temporalString.Length - 1]) / 100f;
+            lFireflyAmountFrom[i] = int.Parse(range[0]) / 100f;
+            lFireflyAmountTo[i] = int.Parse(range[range.Length - 1]) / 100f;
 
             clockConsumeRate[i] = int.Parse(importedWaves.clockConsumeRate[i]);
 
-            temporalString = importedWaves.movement[i].Split('-');
+            range = importedWaves.movement[i].Split('-');
 
-            movementFrom[i] = int.Parse(temporalString[0]) - 1;
-            movementTo[i] = int.Parse(temporalString[temporalString.Length - 1]);
+            movementFrom[i] = int.Parse(range[0]) - 1;
+            movementTo[i] = int.Parse(range[range.Length - 1]);
 
             dragonflySpawnChance[i] = int.Parse(importedWaves.dragonflyPercentage[i]);
         }
